@@ -3,16 +3,10 @@ using AssetManagement.API.Client;
 using AssetManagement.Core.Common.Models;
 using AssetManagement.Core.Models.APIRequests;
 using AssetManagement.Core.Models.APIResponses;
-using AssetManagement.Core.Models.Audits;
 using AssetManagement.Core.Models.Authentication;
 using AssetManagement.Core.Models.Blockchain;
 using AssetManagement.Core.Models.Common;
-using AssetManagement.Core.Models.Newsletters;
-using AssetManagement.Core.Models.Trustees;
 using AssetManagement.Core.Models.Users;
-using AssetManagement.Core.Models.Users.AdvisorClients;
-using AssetManagement.Core.Models.Users.AdvisorClients.AdvisorClientFunds;
-using AssetManagement.Core.Models.Users.AdvisorClients.AdvisorClientTransactions;
 using AssetManagement.UI.Common.Code;
 using AssetManagement.UI.Common.Code.Helpers;
 using Microsoft.AspNetCore.Components;
@@ -50,7 +44,7 @@ namespace AssetManagement.UI.Admin.Code
         /// which page comes back. On any non-200 status the user sees a generic "Server Error"
         /// alert and null is returned.
         /// </summary>
-        public async Task<PagedResults<AdvisorModel>> GetAdvisors(UserFilterModel filter, PaginationModel pagination)
+        public async Task<PagedResults<AdvisorModel>> GetAdvisors(UserFilterModel filter, PaginationModel pagination = null)
         {
             var request = new FilterEntityRequestModel<UserFilterModel>();
             request.Filter = filter;

@@ -1,0 +1,9 @@
+using AssetManagement.Core.Models.Blockchain;
+
+namespace AssetManagement.Core.App.Common.Interfaces.Api
+{
+    public interface IGetCurrentNetwork
+    {
+        BitcoinNetwork GetNetwork();
+    }
+}

@@ -1,0 +1,7 @@
+namespace AssetManagement.Core.App.Common.Interfaces.Authentication
+{
+    public interface IClearClientAppSessionData
+    {
+        void ClearSessionData();
+    }
+}

@@ -1,0 +1,10 @@
+using AssetManagement.Core.Common.Models;
+using AssetManagement.Core.Models.Authentication;
+
+namespace AssetManagement.Core.App.Common.Interfaces.Authentication
+{
+    public interface IForgotPasswordApi
+    {
+        Task<ValidationResultModel> ResetForgotPassword(ForgotPasswordModel model);
+    }
+}

@@ -1,0 +1,6 @@
+namespace AssetManagement.Core.App.Common.Interfaces.Utilities
+{
+    public interface IServerConnectionManager
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace AssetManagement.Core.Common.Services.Utilities
+{
+    public interface IGetAppVersion
+    {
+        int AppApiVersion();
+    }
+}

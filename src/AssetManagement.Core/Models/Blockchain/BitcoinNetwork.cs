@@ -1,0 +1,8 @@
+namespace AssetManagement.Core.Models.Blockchain
+{
+    public enum BitcoinNetwork
+    {
+        Mainnet,
+        Testnet
+    }
+}

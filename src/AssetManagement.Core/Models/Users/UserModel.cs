@@ -1,0 +1,6 @@
+namespace AssetManagement.Core.Models.Users
+{
+    public class UserModel
+    {
+    }
+}
