@@ -25,10 +25,12 @@ namespace AssetManagement.UI.Admin.Tests
             Program.BtcUsdRate = null;
 
             JSInterop.Mode = JSRuntimeMode.Loose;
-            var storedName = JSInterop.Setup<string>("localStorage.getItem", _ => true).SetResult(null);
+            storedName = JSInterop.Setup<string>("localStorage.getItem", _ => true).SetResult(null);
             JSInterop.SetupVoid("localStorage.setItem", invocation => { storedName.SetResult((string)invocation.Arguments[1]); return true; }).SetVoidResult();
             JSInterop.SetupVoid("localStorage.removeItem", invocation => { storedName.SetResult(null); return true; }).SetVoidResult();
         }
+
+        private readonly JSRuntimeInvocationHandler<string> storedName;
 
         protected NavigationManager Navigation => Services.GetRequiredService<NavigationManager>();
 
@@ -41,19 +43,27 @@ namespace AssetManagement.UI.Admin.Tests
             return Render<App>();
         }
 
+        /// <summary>
+        /// Finds and acts on the renderer's dispatcher, so no render comes between the two.
+        /// </summary>
+        protected static void Act(IRenderedComponent<App> app, Action action)
+        {
+            app.InvokeAsync(action).GetAwaiter().GetResult();
+        }
+
         protected static void Click(IRenderedComponent<App> app, string buttonText)
         {
             app.WaitForAssertion(() => Assert.Contains(app.FindAll("button"), b => b.TextContent.Trim() == buttonText));
-            app.FindAll("button").First(b => b.TextContent.Trim() == buttonText).Click();
+            Act(app, () => app.FindAll("button").First(b => b.TextContent.Trim() == buttonText).Click());
         }
 
+        /// <summary>
+        /// Opens the address as after a reload, with the administrator's name already in local storage.
+        /// </summary>
         protected IRenderedComponent<App> OpenSignedIn(string address)
         {
-            var app = Open("/login");
-            Click(app, "Log in");
-            app.WaitForAssertion(() => Assert.Equal("http://localhost/", Navigation.Uri));
-            Navigation.NavigateTo(address);
-            return app;
+            storedName.SetResult("Alex Morgan");
+            return Open(address);
         }
 
         protected override void Dispose(bool disposing)
