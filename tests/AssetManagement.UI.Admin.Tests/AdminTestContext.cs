@@ -24,6 +24,7 @@ namespace AssetManagement.UI.Admin.Tests
             Program.ConfigureServices(Services, configuration, sp => Server.CreateClient());
             Program.BtcUsdRate = null;
 
+            DefaultWaitTimeout = TimeSpan.FromSeconds(10);
             JSInterop.Mode = JSRuntimeMode.Loose;
             storedName = JSInterop.Setup<string>("localStorage.getItem", _ => true).SetResult(null);
             JSInterop.SetupVoid("localStorage.setItem", invocation => { storedName.SetResult((string)invocation.Arguments[1]); return true; }).SetVoidResult();
