@@ -13,7 +13,7 @@ namespace AssetManagement.UI.Admin.Tests
     /// </summary>
     public abstract class AdminTestContext : BunitContext
     {
-        protected readonly WebApplicationFactory<global::Program> Server = new WebApplicationFactory<global::Program>();
+        protected WebApplicationFactory<global::Program> Server = new WebApplicationFactory<global::Program>();
 
         protected AdminTestContext()
         {

@@ -6,6 +6,7 @@ using AssetManagement.Core.Models.APIResponses;
 using AssetManagement.Core.Models.Authentication;
 using AssetManagement.Core.Models.Blockchain;
 using AssetManagement.Core.Models.Common;
+using AssetManagement.Core.Models.SigningKeys;
 using AssetManagement.Core.Models.Users;
 using AssetManagement.UI.Common.Code;
 using AssetManagement.UI.Common.Code.Helpers;
@@ -151,6 +152,21 @@ namespace AssetManagement.UI.Admin.Code
             var queryParams = CreateQueryParam(publicId);
 
             var result = await _apiClient.GetEntity<APIGetEntityResponse<AdvisorClientInfoDashboardModel>>("/api/v2/get-advisor-client-info-dashboard-metrics", queryParams);
+
+            if (result.StatusCode == HttpStatusCode.OK)
+            {
+                return result.Entity;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The administrator's current signing key, or null without any alert on a non-200 status.
+        /// </summary>
+        public async Task<SigningKeyModel> GetCurrentKey()
+        {
+            var result = await _apiClient.GetEntity<SigningKeyModel>("/api/v2/admin/get-current-key", new Dictionary<string, string>());
 
             if (result.StatusCode == HttpStatusCode.OK)
             {

@@ -1,4 +1,5 @@
 using AssetManagement.Core.Models.SigningKeys;
+using AssetManagement.UI.Admin.Code;
 using AssetManagement.UI.Admin.Shared;
 using AssetManagement.UI.Common;
 using Blazored.LocalStorage;
@@ -16,6 +17,9 @@ public partial class Index : ComponentBase
 
     [Inject]
     NavigationManager NavigationManager { get; set; }
+
+    [Inject]
+    AdminApplication AdminApp { get; set; }
 
     #region Lifecycle
 
@@ -41,6 +45,7 @@ public partial class Index : ComponentBase
 
     protected override async Task OnInitializedAsync()
     {
+        Program.CurrentKey = await AdminApp.GetCurrentKey();
     }
 
     #endregion
