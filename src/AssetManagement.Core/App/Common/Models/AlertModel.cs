@@ -10,9 +10,6 @@ namespace AssetManagement.Core.App.Common.Models
 
     public enum AlertType
     {
-        Info,
-        Success,
-        Warning,
         Error
     }
 }
