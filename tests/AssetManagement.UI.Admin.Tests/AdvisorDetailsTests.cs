@@ -12,7 +12,7 @@ namespace AssetManagement.UI.Admin.Tests
                 .QuerySelector(".card-dashboard-body").TextContent;
 
         [Fact]
-        public void DetailsShowsTheAdvisorTheCardsAndDrawsTheCharts()
+        public async Task DetailsShowsTheAdvisorTheCardsAndDrawsTheChartsAgainAfterTheClientList()
         {
             var app = OpenSignedIn("/advisor/details/1001");
             app.WaitForAssertion(() => JSInterop.VerifyInvoke("renderPieChart"));
@@ -39,12 +39,24 @@ namespace AssetManagement.UI.Admin.Tests
 
             var pie = JSInterop.Invocations["renderPieChart"].Single();
             Assert.Equal("[2,2]", pie.Arguments[1]);
+
+            var details = app.FindComponent<Details>();
+            await details.InvokeAsync(details.Instance.GoToClients);
+            await details.InvokeAsync(details.Instance.GoToAdvisorDetails);
+            Assert.Equal(4, JSInterop.Invocations["renderChart"].Count);
+            Assert.Equal(2, JSInterop.Invocations["renderLineChart"].Count);
+            Assert.Equal(2, JSInterop.Invocations["renderPieChart"].Count);
         }
 
         [Fact]
-        public void DashboardLoadsNothingWithoutAnAdvisorAndItsCardsAndChartsForOne()
+        public async Task DashboardLoadsNothingWithoutAnAdvisorOrForOneTheServerLacksAndItsCardsAndChartsForOne()
         {
             var dashboard = Render<AdvisorDashboard>();
+            Assert.Empty(JSInterop.Invocations);
+
+            // Awaited to the end of OnParametersSetAsync, where the server's 404s are read.
+            var unknown = ParameterView.FromDictionary(new Dictionary<string, object?> { [nameof(AdvisorDashboard.Advisor)] = new AdvisorModel { PublicId = 5 } });
+            await dashboard.InvokeAsync(() => dashboard.Instance.SetParametersAsync(unknown));
             Assert.Empty(JSInterop.Invocations);
 
             dashboard.Render(parameters => parameters.Add(d => d.Advisor, new AdvisorModel { PublicId = 1002 }));

@@ -65,10 +65,12 @@ namespace AssetManagement.UI.Admin.Tests
             Assert.Equal("http://localhost/advisor/details/1003", Navigation.Uri);
         }
 
-        [Fact]
-        public void AFailedAdvisorCallShowsTheServerErrorAlert()
+        [Theory]
+        [InlineData("/advisor/clients/5")]
+        [InlineData("/advisor/details/5")]
+        public void AFailedAdvisorCallShowsTheServerErrorAlert(string address)
         {
-            var app = OpenSignedIn("/advisor/clients/5");
+            var app = OpenSignedIn(address);
 
             app.WaitForAssertion(() => Assert.Contains("Server Error", app.Find(".alert-message").TextContent));
         }

@@ -64,7 +64,7 @@ namespace AssetManagement.UI.Admin.Tests
         }
 
         [Fact]
-        public async Task TheTokenFromTheLinkResetsThePasswordAndAWrongOneShowsItEncoded()
+        public async Task TheTokenFromTheLinkResetsThePasswordAndAWrongOneShowsTheServersReason()
         {
             var app = Open("/forgotpassword/reset?token=Xy7%2BQa9%2Fwrong");
             app.WaitForElement("input[name=email]");
@@ -72,7 +72,7 @@ namespace AssetManagement.UI.Admin.Tests
             Act(app, () => app.Find("input[name=password]").Change("Reset-Pass-3"));
 
             Click(app, "Set new password");
-            app.WaitForAssertion(() => Assert.Equal("failed-Xy7%2bQa9%2fwrong", app.Find(".alert-danger").TextContent));
+            app.WaitForAssertion(() => Assert.Equal("The reset link is not valid for this email.", app.Find(".alert-danger").TextContent));
 
             Navigation.NavigateTo("/forgotpassword/reset?token=Xy7%2BQa9%2FLm2Rk");
             app = Render<App>();

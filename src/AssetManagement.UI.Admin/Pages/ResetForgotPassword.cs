@@ -171,9 +171,8 @@ namespace AssetManagement.UI.Admin.Pages
             }
             else
             {
-                // The message shown to the user includes the encoded reset token taken from the
-                // link.
-                Error = "failed-" + ForgotPasswordModel.PasswordResetToken;
+                // The message shown to the user is the server's reasons for the failure.
+                Error = string.Join(" ", result.FailedReasons);
                 ShowErrors = true;
             }
         }

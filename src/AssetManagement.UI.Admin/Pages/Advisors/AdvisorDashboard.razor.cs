@@ -66,7 +66,7 @@ public partial class AdvisorDashboard : ComponentBase
     public async Task LoadPrimaryDashboard()
     {
         var primaryDashboardResponse = await AdminApp.GetPrimaryDashboard(Advisor!.PublicId);
-        PrimaryDashboard = primaryDashboardResponse.Entity;
+        PrimaryDashboard = primaryDashboardResponse?.Entity;
 
         StateHasChanged();
     }
@@ -74,6 +74,8 @@ public partial class AdvisorDashboard : ComponentBase
     public async Task LoadDailyAUMBalances()
     {
         var balancesResult = await AdminApp.GetAUMBalancesDashboar(Advisor!.PublicId);
+        if (balancesResult?.Entity == null)
+            return;
         // Each series is sent to the renderChart function as a JSON array string; labels and
         // values come from the same list in the same order, so index i of each refers to one day.
         var dataBTC = JsonSerializer.Serialize(balancesResult.Entity.ChartItems.Select(x => x.AUMBalanceBitcoin).ToList());

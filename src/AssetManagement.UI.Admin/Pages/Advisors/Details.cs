@@ -283,6 +283,10 @@ namespace AssetManagement.UI.Admin.Pages.Advisors
             // calls below look them up by id.
             Advisor = await AdminApp.GetAdvisor(AdvisorId);
             StateHasChanged();
+            if (Advisor == null)
+            {
+                return;
+            }
 
             await LoadPrimaryDashboard();
 
@@ -302,7 +306,7 @@ namespace AssetManagement.UI.Admin.Pages.Advisors
 
         /// <summary>
         /// These fields hold JSON array strings that are passed unchanged to renderChart. They are
-        /// null until LoadDailyAUMBalances has run.
+        /// null until LoadDailyAUMBalances has loaded the balances.
         /// </summary>
         public string AUMBalanceDataBtc;
         public string AUMBalanceDataUsd;
@@ -350,8 +354,8 @@ namespace AssetManagement.UI.Admin.Pages.Advisors
         }
 
         /// <summary>
-        /// The flags are flipped and a render is queued before the charts are redrawn, because the
-        /// canvases were removed while the client list was shown.
+        /// The flags are flipped and the method yields, so the queued render puts back the
+        /// canvases that the client list removed before all four charts are redrawn.
         /// </summary>
         public async Task GoToAdvisorDetails()
         {
@@ -359,20 +363,27 @@ namespace AssetManagement.UI.Admin.Pages.Advisors
             ShowDashboard = true;
 
             StateHasChanged();
+            await Task.Yield();
 
             await ReloadCharts();
+            await LoadFeeMetrics();
+            await LoadClientInfo();
         }
 
         public async Task LoadPrimaryDashboard()
         {
             var primaryDashboardResponse = await AdminApp.GetPrimaryDashboard(Advisor.PublicId);
-            PrimaryDashboard = primaryDashboardResponse.Entity;
+            PrimaryDashboard = primaryDashboardResponse?.Entity;
             StateHasChanged();
         }
 
         public async Task LoadDailyAUMBalances()
         {
             var balancesResult = await AdminApp.GetAUMBalancesDashboar(Advisor.PublicId);
+            if (balancesResult?.Entity == null)
+            {
+                return;
+            }
 
             // The three lists come from the same ChartItems in the same order, so the bar at index
             // i lines up with label i. Each list is sent to JS as a JSON string, for example
@@ -388,7 +399,11 @@ namespace AssetManagement.UI.Admin.Pages.Advisors
         {
             var feesMetricsResult = await AdminApp.GetAdvisorFeeDashboardMetrics(Advisor.PublicId);
 
-            FeesDashboardMetrics = feesMetricsResult.Entity;
+            FeesDashboardMetrics = feesMetricsResult?.Entity;
+            if (FeesDashboardMetrics == null)
+            {
+                return;
+            }
 
             // The labels are converted to local time before formatting, so they match the date
             // shown by RenderLastFeesProcessed.
@@ -407,7 +422,11 @@ namespace AssetManagement.UI.Admin.Pages.Advisors
         {
             var clientInfoResult = await AdminApp.GetAdvisorClientInfoDashboardMetrics(Advisor.PublicId);
 
-            ClientInfo = clientInfoResult.Entity;
+            ClientInfo = clientInfoResult?.Entity;
+            if (ClientInfo == null)
+            {
+                return;
+            }
 
             // The data order, pending then live, must match the label order below, because the pie
             // pairs values and labels by index.
