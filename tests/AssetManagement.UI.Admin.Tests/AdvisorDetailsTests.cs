@@ -55,7 +55,7 @@ namespace AssetManagement.UI.Admin.Tests
             Assert.Empty(JSInterop.Invocations);
 
             // Awaited to the end of OnParametersSetAsync, where the server's 404s are read.
-            var unknown = ParameterView.FromDictionary(new Dictionary<string, object?> { [nameof(AdvisorDashboard.Advisor)] = new AdvisorModel { PublicId = 5 } });
+            var unknown = ParameterView.FromDictionary(new Dictionary<string, object> { [nameof(AdvisorDashboard.Advisor)] = new AdvisorModel { PublicId = 5 } });
             await dashboard.InvokeAsync(() => dashboard.Instance.SetParametersAsync(unknown));
             Assert.Empty(JSInterop.Invocations);
 
