@@ -388,11 +388,11 @@ namespace AssetManagement.UI.Admin.Pages.Advisors
             // The three lists come from the same ChartItems in the same order, so the bar at index
             // i lines up with label i. Each list is sent to JS as a JSON string, for example
             // "[1.2,1.5]".
-            AUMBalanceDataBtc = System.Text.Json.JsonSerializer.Serialize(balancesResult.Entity.ChartItems.Select(x => x.AUMBalanceBitcoin).ToList());
-            AUMBalanceDataUsd = System.Text.Json.JsonSerializer.Serialize(balancesResult.Entity.ChartItems.Select(x => x.AUMBalanceDollar).ToList());
+            AUMBalanceDataBtc = JsonSerializer.Serialize(balancesResult.Entity.ChartItems.Select(x => x.AUMBalanceBitcoin).ToList());
+            AUMBalanceDataUsd = JsonSerializer.Serialize(balancesResult.Entity.ChartItems.Select(x => x.AUMBalanceDollar).ToList());
             // Labels use ToShortDateString, which follows the current culture. The fee chart
             // instead uses a fixed dd/MM/yyyy format.
-            AUMBalanceLabels = System.Text.Json.JsonSerializer.Serialize(balancesResult.Entity.ChartItems.Select(x => x.Timestamp.ToShortDateString()).ToList());
+            AUMBalanceLabels = JsonSerializer.Serialize(balancesResult.Entity.ChartItems.Select(x => x.Timestamp.ToShortDateString()).ToList());
         }
 
         private async Task LoadFeeMetrics()
@@ -407,13 +407,13 @@ namespace AssetManagement.UI.Admin.Pages.Advisors
 
             // The labels are converted to local time before formatting, so they match the date
             // shown by RenderLastFeesProcessed.
-            string feesLineLables = System.Text.Json.JsonSerializer.Serialize(FeesDashboardMetrics.FeesChartLabels.Select(x => x.ToLocalTime().ToString("dd/MM/yyyy")).ToList());
-            string feesPendingJson = System.Text.Json.JsonSerializer.Serialize(FeesDashboardMetrics.PendingFeesChartData.Select(x => x.ItemAmount).ToList());
-            string feesPaidJson = System.Text.Json.JsonSerializer.Serialize(FeesDashboardMetrics.PaidFeesChartData.Select(x => x.ItemAmount).ToList());
+            string feesLineLabels = JsonSerializer.Serialize(FeesDashboardMetrics.FeesChartLabels.Select(x => x.ToLocalTime().ToString("dd/MM/yyyy")).ToList());
+            string feesPendingJson = JsonSerializer.Serialize(FeesDashboardMetrics.PendingFeesChartData.Select(x => x.ItemAmount).ToList());
+            string feesPaidJson = JsonSerializer.Serialize(FeesDashboardMetrics.PaidFeesChartData.Select(x => x.ItemAmount).ToList());
 
             // The argument order is pending, then paid, then labels. This order must match the
             // renderLineChart signature on the JS side.
-            await JS.InvokeVoidAsync("renderLineChart", "feesPendingLine", feesPendingJson, feesPaidJson, feesLineLables);
+            await JS.InvokeVoidAsync("renderLineChart", "feesPendingLine", feesPendingJson, feesPaidJson, feesLineLabels);
 
             StateHasChanged();
         }
@@ -434,13 +434,13 @@ namespace AssetManagement.UI.Admin.Pages.Advisors
             pieChartData.Add(ClientInfo.PendingClientCount);
             pieChartData.Add(ClientInfo.LiveClientCount);
 
-            string pieDataJson = System.Text.Json.JsonSerializer.Serialize(pieChartData);
+            string pieDataJson = JsonSerializer.Serialize(pieChartData);
 
             List<string> pieChartLabels = new List<string>();
             pieChartLabels.Add("Pending Clients");
             pieChartLabels.Add("Live Clients");
 
-            string pieLabelsJson = System.Text.Json.JsonSerializer.Serialize(pieChartLabels);
+            string pieLabelsJson = JsonSerializer.Serialize(pieChartLabels);
 
             await JS.InvokeVoidAsync("renderPieChart", "pendingVsLive", pieDataJson, pieLabelsJson);
 
