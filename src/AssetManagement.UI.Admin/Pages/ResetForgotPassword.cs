@@ -1,11 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using System.Web;
+using AssetManagement.Core.App.Common.Interfaces.Authentication;
+using AssetManagement.Core.Models.Authentication;
 using AssetManagement.UI.Admin.Shared;
 using AssetManagement.UI.Common;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.Extensions.Primitives;
 
 namespace AssetManagement.UI.Admin.Pages
 {
@@ -20,14 +26,14 @@ namespace AssetManagement.UI.Admin.Pages
     public class ResetForgotPassword : ComponentBase
     {
         [Inject]
-        private AssetManagement.Core.App.Common.Interfaces.Authentication.IForgotPasswordApi ForgotPasswordApi { get; set; }
+        private IForgotPasswordApi ForgotPasswordApi { get; set; }
         [Inject]
         private NavigationManager NavigationManager { get; set; }
 
-        private Microsoft.AspNetCore.Components.Forms.EditContext EC { get; set; }
+        private EditContext EC { get; set; }
         private string Error = "";
 
-        private AssetManagement.Core.Models.Authentication.ForgotPasswordModel ForgotPasswordModel = new AssetManagement.Core.Models.Authentication.ForgotPasswordModel();
+        private ForgotPasswordModel ForgotPasswordModel = new ForgotPasswordModel();
 
         private bool ShowErrors;
 
@@ -114,9 +120,9 @@ namespace AssetManagement.UI.Admin.Pages
                 childBuilder.OpenElement(50, "div");
                 childBuilder.AddAttribute(51, "class", "form-submit-action-galmeno");
                 childBuilder.OpenComponent<ButtonSpinner>(52);
-                // ButtonSpinner calls back into HandleResetPassword, and the Func wrapper lets the
-                // awaited task drive the processing text.
-                childBuilder.AddAttribute(53, "ParentMethod", EventCallback.Factory.Create(this, new Func<Task>(HandleResetPassword)));
+                // ButtonSpinner calls back into HandleResetPassword, and the task it returns drives
+                // the processing text.
+                childBuilder.AddAttribute(53, "ParentMethod", EventCallback.Factory.Create(this, HandleResetPassword));
                 childBuilder.AddAttribute(54, "Text", "Set new password");
                 childBuilder.AddAttribute(55, "ProcessingText", "Changing Password");
                 childBuilder.CloseComponent();
@@ -136,21 +142,21 @@ namespace AssetManagement.UI.Admin.Pages
         {
             // The EditContext is built over the same model instance the inputs bind to, so it must
             // be created after the model field exists and before the first render.
-            EC = new Microsoft.AspNetCore.Components.Forms.EditContext(ForgotPasswordModel);
+            EC = new EditContext(ForgotPasswordModel);
             // Uri is already absolute; ToAbsoluteUri is applied so uri.Query can be read from a
             // Uri object.
             Uri uri = NavigationManager.ToAbsoluteUri(NavigationManager.Uri);
-            Dictionary<string, Microsoft.Extensions.Primitives.StringValues> queryParams = Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(uri.Query);
+            Dictionary<string, StringValues> queryParams = QueryHelpers.ParseQuery(uri.Query);
 
             // A missing token leaves PasswordResetToken at whatever the model defaults to; the
             // request is still sent when the button is pressed.
-            if (queryParams.TryGetValue("token", out Microsoft.Extensions.Primitives.StringValues token))
+            if (queryParams.TryGetValue("token", out StringValues token))
             {
                 // The token is URL-encoded after ParseQuery has already decoded it, so the model
                 // holds it in encoded form. Characters such as "+" or "/" become "%2B" and "%2F";
                 // the API call receives that encoded string. Changing this line changes what the
                 // server must decode.
-                ForgotPasswordModel.PasswordResetToken = System.Web.HttpUtility.UrlEncode(token);
+                ForgotPasswordModel.PasswordResetToken = HttpUtility.UrlEncode(token);
             }
 
             base.OnInitialized();

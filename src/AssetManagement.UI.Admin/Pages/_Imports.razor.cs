@@ -1,4 +1,6 @@
 using AssetManagement.UI.Admin.Shared;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
 
 namespace AssetManagement.UI.Admin.Pages
 {
@@ -6,9 +8,9 @@ namespace AssetManagement.UI.Admin.Pages
     /// Applies Authorize and SecureLayout by default to pages in this namespace unless a page
     /// overrides them.
     /// </summary>
-    [Microsoft.AspNetCore.Authorization.Authorize]
-    [Microsoft.AspNetCore.Components.Layout(typeof(SecureLayout))]
-    public class _Imports : Microsoft.AspNetCore.Components.ComponentBase
+    [Authorize]
+    [Layout(typeof(SecureLayout))]
+    public class _Imports : ComponentBase
     {        
     }
 }
