@@ -18,7 +18,6 @@ namespace AssetManagement.UI.Admin.Shared
         private IGetAppVersionApi? AppVersionApi { get; set; }
 
         private ErrorBoundary? errorBoundary;
-        private int x = 3;
         private bool ShowError { get; set; } = false;
         private string ErrorMessageGeneric { get; set; } = "";
 
@@ -51,7 +50,7 @@ namespace AssetManagement.UI.Admin.Shared
         private void OnError(Exception ex)
         {
             // Telemetry is fired and not awaited, so a failing report never blocks the error view.
-            _ = Task.Run(async () => await AppInsights.TrackException(new BlazorApplicationInsights.Error() { Message = ex.Message, Stack = ex.StackTrace.ToString() }));
+            _ = Task.Run(async () => await AppInsights.TrackException(new BlazorApplicationInsights.Error() { Message = ex.Message, Stack = ex.StackTrace }));
             
             ShowError = true;
             // Mainnet shows only this text; other networks show the exception message.
