@@ -41,9 +41,7 @@ public partial class Index : ComponentBase
     {
         // Runs the data-annotation rules on the model and shows their messages; the service is
         // only called when every rule passes.
-        var formValidattionResult = EC.Validate();
-
-        if (formValidattionResult)
+        if (EC.Validate())
         {
             var result = await ChangePasswordApi.ChangePasswordAdvisor(ChangePasswordModel);
 
